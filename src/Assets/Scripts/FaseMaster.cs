@@ -1,0 +1,112 @@
+using System.Collections;
+using Cinemachine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+
+public class FaseMaster : MonoBehaviour
+{
+    [SerializeField]
+    private float cameraSpeed;
+    private bool continuous = true, sec, bossStarted;
+    private GameObject bossObj;
+
+    private static float phaseDifficulty;
+    public GameObject[] enemies;
+
+    private void Start() {
+        phaseDifficulty *= 1.3f;
+        if (Random.Range(0f,1f)>0.6f) {
+            continuous = false;
+        }
+        if (Random.Range(0f,1f)>0.69f) {
+            sec = true;
+        }
+        else {
+            bossObj = new GameObject();
+            bossObj.AddComponent<Boss>();
+            bossObj.GetComponent<Boss>().GenerateBoss();
+        }
+        StartCoroutine(SpawnEnemy());
+        Interface.UpdateGoalText();
+        Saver.Load();
+    }
+
+    void Update () {
+        if (gameObject.GetComponent<Camera>() && !bossStarted) {
+            if (continuous) {
+                if (FindObjectOfType<CinemachineVirtualCamera>().GetCinemachineComponent<CinemachineTrackedDolly>().m_PathPosition < FindObjectOfType<CinemachinePathBase>().PathLength) {
+                    FindObjectOfType<CinemachineVirtualCamera>().GetCinemachineComponent<CinemachineTrackedDolly>().m_PathPosition += cameraSpeed * Time.deltaTime;
+                }
+                else if (!sec) {
+                    StartBossFight();
+                    return;
+                }
+            }
+            else {
+                if (!sec) {
+                    float distance = transform.position.x - FindObjectOfType<Player>().transform.position.x;
+                    if (Mathf.Abs(distance) > 2f) {
+                        FindObjectOfType<CinemachineVirtualCamera>().GetCinemachineComponent<CinemachineTrackedDolly>().m_PathPosition += (cameraSpeed/3f*2f) * (distance*-3) * Time.deltaTime;
+                    }
+                }
+            }
+        }
+    }
+
+    public string GetGoal() {
+        if (bossStarted) { return bossObj.GetComponent<Boss>().GetName(); }
+        if (continuous) {
+            if (sec) {
+                return "The <b>Queen</b> sent someone to find the Fallen Star for her. Act quickly and get the Star.";
+            }
+            else {
+                return "<b>"+bossObj.GetComponent<Boss>().GetName()+"</b> plans to sell the Fallen Star to the <b>Queen</b>. Make haste and retrieve it.";
+            }
+        }
+        else {
+            if (sec) {
+                return "Someone already found the Fallen Star, before you. Defeat everyone you find and retrieve it.";
+            }
+            else {
+                return "<b>"+bossObj.GetComponent<Boss>().GetName()+"</b> has found the Fallen Star. Make your way through his goons and retrieve it.";
+            }
+        }
+    }
+
+    public static float GetStageDifficulty() {
+        return phaseDifficulty;
+    }
+
+    public static void SetStageDifficulty(float x) {
+        phaseDifficulty = x;
+    }
+
+    private void StartBossFight() {
+        bossStarted = true;
+        bossObj.SetActive(true);
+        Interface.UpdateGoalText();
+        Interface.UpdateBossHealth();
+    }
+
+    IEnumerator SpawnEnemy () {
+        float spawnTime = 4.7f;
+        if (!continuous) {
+            spawnTime += 1.1f;
+            if (sec) {
+                spawnTime /= 1.9f;
+            }
+        }
+        spawnTime -= GetStageDifficulty()/1.9f;
+        yield return new WaitForSeconds(spawnTime);
+        if (!continuous && sec && Random.Range(0,2)==1) {
+            Instantiate(enemies[Random.Range(0,enemies.Length)], new Vector3(transform.position.x-12,transform.position.y+Random.Range(-3.1f,2.42f),0), transform.rotation);
+        }
+        else {
+            Instantiate(enemies[Random.Range(0,enemies.Length)], new Vector3(transform.position.x+12,transform.position.y+Random.Range(-3.1f,2.42f),0), transform.rotation);
+        }
+        if (!bossStarted) {
+            StartCoroutine(SpawnEnemy());
+        }
+    }
+}
