@@ -24,6 +24,7 @@ public class FaseMaster : MonoBehaviour
         }
         else {
             bossObj = new GameObject();
+            bossObj.tag = "Boss";
             bossObj.AddComponent<Boss>();
             bossObj.GetComponent<Boss>().GenerateBoss();
         }

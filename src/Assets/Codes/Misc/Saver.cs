@@ -35,7 +35,7 @@ public class SaveModel
         fallenStarsCollected = p.GetStars();
         phaseDifficulty = FaseMaster.GetStageDifficulty();
         stage = GameData.GetStage();
-        fallenStars = GameData.GetStage();
+        fallenStars = GameData.GetAllStars();
 
     }
 }
