@@ -32,15 +32,12 @@ static class Game
     public static Animator Skeleton(Component body) => body.transform.Find("Skeleton").GetComponent<Animator>();
     public static Collider2D Hand(Component body, string side = "Front") =>
         body.transform.Find("Skeleton/Pelvis/Hip/Spine/" + side + " Shoulder/" + side + " Elbow/Hand").GetComponent<CircleCollider2D>();
-    public static int Count(string path) => GameObject.Find(path).transform.Cast<Transform>().Count();
+    public static int Count(string path, string name = null) =>
+        GameObject.Find(path).transform.Cast<Transform>().Count(t => name == null || t.gameObject.name == name);
 
     // An enemy from the stage's own list, placed beside the hero.
-    public static Enemy Enemy(float x = 5f)
-    {
-        var enemy = Object.Instantiate(Object.FindObjectOfType<FaseMaster>().enemies[0], new Vector3(x, 0, 0), Quaternion.identity).GetComponent<Enemy>();
-        Host.Frame();
-        return enemy;
-    }
+    public static Enemy Enemy(float x = 5f) =>
+        Object.Instantiate(Object.FindObjectOfType<FaseMaster>().enemies[0], new Vector3(x, 0, 0), Quaternion.identity).GetComponent<Enemy>();
 
     // A weapon's collider with this tag, as the host hands it to OnTriggerEnter2D.
     public static Collider2D Weapon(string tag)
