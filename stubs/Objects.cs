@@ -98,7 +98,7 @@ namespace UnityEngine
         internal override bool Alive => !destroyed && !owner.destroyed;
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;
-        public string tag { get => owner.tag; set => owner.tag = value; }
+        public string tag => owner.tag;
         public T GetComponent<T>() where T : Component => owner.GetComponent<T>();
         public T GetComponentInChildren<T>() where T : Component => owner.GetComponentInChildren<T>();
     }
