@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.Json;
 
@@ -123,7 +124,7 @@ namespace UnityEngine
         {
             object result = RuntimeHelpers.GetUninitializedObject(typeof(T));
             foreach (JsonProperty p in JsonDocument.Parse(json).RootElement.EnumerateObject())
-                typeof(T).GetField(p.Name)?.SetValue(result, p.Value.Deserialize(typeof(T).GetField(p.Name).FieldType, options));
+                if (typeof(T).GetField(p.Name) is FieldInfo field) field.SetValue(result, p.Value.Deserialize(field.FieldType, options));
             return (T)result;
         }
     }
