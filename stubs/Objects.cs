@@ -238,7 +238,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             time += Time.deltaTime;
-            List<MonoBehaviour> live = Behaviours();
+            MonoBehaviour[] live = Behaviours();
             foreach (var b in live.Where(b => !b.awoken)) { b.awoken = true; Send(b, "Awake"); }
             foreach (var b in live.Where(b => !b.started && b.enabled && b.Alive)) { b.started = true; Send(b, "Start"); }
             foreach (var b in Behaviours().Where(b => b.started && b.enabled && b.Alive)) Send(b, "Update");
@@ -246,8 +246,7 @@ namespace UnityEngine
             Input.Clear();
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            Scene().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
 
         // A message is looked up by name from the component's own type down to its bases, public or not.
         internal static void Send(MonoBehaviour b, string name, params object[] args)
