@@ -11,11 +11,11 @@ static class Game
 {
     public const string Goal = "/Canvas/Unpaused/Goal/Text";
 
-    public static void Load(string scene)
+    public static void Load(string scene, float difficulty = 1f)
     {
         Time.timeScale = 1f;
         Application.persistentDataPath = Directory.CreateTempSubdirectory("mitevan-test").FullName;
-        FaseMaster.SetStageDifficulty(1f);
+        FaseMaster.SetStageDifficulty(difficulty);
         Host.Load(scene);
         Host.Frame();
     }

@@ -22,6 +22,10 @@ public class StageTests
         Enemy enemy = Object.FindObjectsOfType<Enemy>().Single(e => !(e is Boss));
         Assert.InRange(waited, 4.7f - 1.3f / 1.9f, 4.1f);
         Assert.InRange(Mathf.Abs(enemy.transform.position.x - Object.FindObjectOfType<Camera>().transform.position.x), 11.9f, 12.1f);
+
+        Game.Load("wip", 20f); // so hard that the difficulty outweighs the whole spawn time
+        for (float t = 0; t < 1.5f; t += Host.Step) Host.Frame();
+        Assert.Single(Object.FindObjectsOfType<Enemy>(), e => !(e is Boss));
     }
 
     [Fact]

@@ -98,7 +98,7 @@ public class FaseMaster : MonoBehaviour
                 spawnTime /= 1.9f;
             }
         }
-        spawnTime -= GetStageDifficulty()/1.9f;
+        spawnTime = Mathf.Max(spawnTime - GetStageDifficulty()/1.9f, 1f);
         yield return new WaitForSeconds(spawnTime);
         if (!continuous && sec && Random.Range(0,2)==1) {
             Instantiate(enemies[Random.Range(0,enemies.Length)], new Vector3(transform.position.x-12,transform.position.y+Random.Range(-3.1f,2.42f),0), transform.rotation);
