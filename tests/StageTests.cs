@@ -24,7 +24,7 @@ public class StageTests
         Assert.InRange(Mathf.Abs(enemy.transform.position.x - Object.FindObjectOfType<Camera>().transform.position.x), 11.9f, 12.1f);
 
         Game.Load("wip", 20f); // so hard that the difficulty outweighs the whole spawn time
-        for (float t = 0; t < 1.5f; t += Host.Step) Host.Frame();
+        Host.Run(1.5f);
         Assert.Single(Object.FindObjectsOfType<Enemy>(), e => !(e is Boss));
     }
 
