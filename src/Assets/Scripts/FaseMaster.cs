@@ -8,7 +8,7 @@ public class FaseMaster : MonoBehaviour
 {
     [SerializeField]
     private float cameraSpeed;
-    private bool continuous = true, sec, bossStarted;
+    private bool continuous = true, noBoss, bossStarted;
     private GameObject bossObj;
 
     private static float phaseDifficulty;
@@ -20,7 +20,7 @@ public class FaseMaster : MonoBehaviour
             continuous = false;
         }
         if (Random.Range(0f,1f)>0.69f) {
-            sec = true;
+            noBoss = true;
         }
         else {
             bossObj = new GameObject();
@@ -39,13 +39,13 @@ public class FaseMaster : MonoBehaviour
                 if (FindObjectOfType<CinemachineVirtualCamera>().GetCinemachineComponent<CinemachineTrackedDolly>().m_PathPosition < FindObjectOfType<CinemachinePathBase>().PathLength) {
                     FindObjectOfType<CinemachineVirtualCamera>().GetCinemachineComponent<CinemachineTrackedDolly>().m_PathPosition += cameraSpeed * Time.deltaTime;
                 }
-                else if (!sec) {
+                else if (!noBoss) {
                     StartBossFight();
                     return;
                 }
             }
             else {
-                if (!sec) {
+                if (!noBoss) {
                     float distance = transform.position.x - FindObjectOfType<Player>().transform.position.x;
                     if (Mathf.Abs(distance) > 2f) {
                         FindObjectOfType<CinemachineVirtualCamera>().GetCinemachineComponent<CinemachineTrackedDolly>().m_PathPosition += (cameraSpeed/3f*2f) * (distance*-3) * Time.deltaTime;
@@ -58,7 +58,7 @@ public class FaseMaster : MonoBehaviour
     public string GetGoal() {
         if (bossStarted) { return bossObj.GetComponent<Boss>().GetName(); }
         if (continuous) {
-            if (sec) {
+            if (noBoss) {
                 return "The <b>Queen</b> sent someone to find the Fallen Star for her. Act quickly and get the Star.";
             }
             else {
@@ -66,7 +66,7 @@ public class FaseMaster : MonoBehaviour
             }
         }
         else {
-            if (sec) {
+            if (noBoss) {
                 return "Someone already found the Fallen Star, before you. Defeat everyone you find and retrieve it.";
             }
             else {
@@ -94,13 +94,13 @@ public class FaseMaster : MonoBehaviour
         float spawnTime = 4.7f;
         if (!continuous) {
             spawnTime += 1.1f;
-            if (sec) {
+            if (noBoss) {
                 spawnTime /= 1.9f;
             }
         }
         spawnTime = Mathf.Max(spawnTime - GetStageDifficulty()/1.9f, 1f);
         yield return new WaitForSeconds(spawnTime);
-        if (!continuous && sec && Random.Range(0,2)==1) {
+        if (!continuous && noBoss && Random.Range(0,2)==1) {
             Instantiate(enemies[Random.Range(0,enemies.Length)], new Vector3(transform.position.x-12,transform.position.y+Random.Range(-3.1f,2.42f),0), transform.rotation);
         }
         else {
