@@ -5,7 +5,7 @@ using Xunit;
 public class BossTests
 {
     [Fact]
-    public void J5_a_generated_boss_has_a_name_full_hp_and_stats_from_difficulty()
+    public void a_generated_boss_has_a_name_full_hp_and_stats_from_difficulty()
     {
         FaseMaster.SetStageDifficulty(1f);
         for (int i = 0; i < 100; i++)

@@ -10,7 +10,7 @@ public class MenuTests
     const string Tab = "/Canvas/Pause/Display/CharacterMenu/";
 
     [Fact]
-    public void J1_new_game_creates_the_hero_or_asks_first_when_a_save_exists()
+    public void new_game_creates_the_hero_or_asks_first_when_a_save_exists()
     {
         Game.Load("TitleScreen");
         Game.Ui.NewGame(GameObject.Find("Confirmation"));
@@ -32,7 +32,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_save_then_continue_puts_every_value_back_and_exit_saves_only_when_asked()
+    public void save_then_continue_puts_every_value_back_and_exit_saves_only_when_asked()
     {
         Game.Load("wip");
         Game.Ui.TryLoadGame();
@@ -69,7 +69,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J14_points_go_into_attributes_with_the_tab_shown_and_none_left_spends_nothing()
+    public void points_go_into_attributes_with_the_tab_shown_and_none_left_spends_nothing()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -92,7 +92,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J15_pause_stops_time_swaps_panels_and_a_second_pause_gives_it_back()
+    public void pause_stops_time_swaps_panels_and_a_second_pause_gives_it_back()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -108,7 +108,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J16_dialogue_types_each_sentence_goes_on_with_interact_and_closes_after_the_last()
+    public void dialogue_types_each_sentence_goes_on_with_interact_and_closes_after_the_last()
     {
         Game.Load("wip");
         GameObject sage = Scenes.Trigger(Scenes.Obj("Sage"), "Untagged");
@@ -139,7 +139,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J19_volumes_go_from_and_to_their_sliders_and_a_sound_plays_at_category_times_master()
+    public void volumes_go_from_and_to_their_sliders_and_a_sound_plays_at_category_times_master()
     {
         Game.Load("TitleScreen");
         Assert.Single(Object.FindObjectOfType<MusicRandomizer>().musics, m => m.isPlaying);
@@ -167,7 +167,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J20_menus_hover_hide_and_set_video_and_scenes()
+    public void menus_hover_hide_and_set_video_and_scenes()
     {
         Game.Load("TitleScreen");
         Interface ui = Game.Ui;
@@ -200,7 +200,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J21_credits_roll_up_and_go_back_to_the_title_once_out_of_view()
+    public void credits_roll_up_and_go_back_to_the_title_once_out_of_view()
     {
         Game.Load("Credits");
         var roll = Object.FindObjectOfType<CreditsRoll>();

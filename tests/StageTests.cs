@@ -10,7 +10,7 @@ public class StageTests
     const string Interact = "/Canvas/Unpaused/InteractText", HPBars = "/Canvas/Unpaused/Canto/HPBars";
 
     [Fact]
-    public void J3_stage_start_sets_difficulty_goal_and_sends_enemies_beside_the_camera()
+    public void stage_start_sets_difficulty_goal_and_sends_enemies_beside_the_camera()
     {
         Game.Stage("plans to sell");
         Assert.Equal(1.3f, FaseMaster.GetStageDifficulty(), 4);
@@ -29,7 +29,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J4_continuous_ride_ends_in_the_boss_fight_with_its_health_bar()
+    public void continuous_ride_ends_in_the_boss_fight_with_its_health_bar()
     {
         Game.Stage("plans to sell");
         Game.Hero.transform.position = new Vector3(-1000, 0, 0); // out of the enemies' way
@@ -48,7 +48,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J4_a_stage_that_is_not_continuous_follows_the_hero_only_when_he_is_far()
+    public void a_stage_that_is_not_continuous_follows_the_hero_only_when_he_is_far()
     {
         Game.Stage("Make your way");
         var dolly = Object.FindObjectOfType<CinemachineTrackedDolly>();
@@ -63,7 +63,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J6_walking_moves_flips_and_stops_while_punching_or_paused()
+    public void walking_moves_flips_and_stops_while_punching_or_paused()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -89,7 +89,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J7_punch_combo_steps_hands_and_ignores_a_stale_reset()
+    public void punch_combo_steps_hands_and_ignores_a_stale_reset()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -118,7 +118,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J8_damage_follows_the_tag_and_hands_push_back()
+    public void damage_follows_the_tag_and_hands_push_back()
     {
         Game.Load("wip");
         Enemy enemy = Game.Enemy();
@@ -133,7 +133,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J8_hero_hits_are_critical_by_precision_a_boss_hits_by_its_mod_and_no_one_hurts_himself()
+    public void hero_hits_are_critical_by_precision_a_boss_hits_by_its_mod_and_no_one_hurts_himself()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -157,7 +157,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J9_a_defeated_enemy_gives_xp_rolls_its_drop_and_is_destroyed()
+    public void a_defeated_enemy_gives_xp_rolls_its_drop_and_is_destroyed()
     {
         Game.Load("wip");
         Game.Hero.SetXPNeeded(1000);
@@ -177,7 +177,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J10_enemies_head_for_the_hero_flee_on_fear_and_punch_in_range()
+    public void enemies_head_for_the_hero_flee_on_fear_and_punch_in_range()
     {
         Game.Load("wip");
         Enemy brave = Game.Enemy(5), scared = Game.Enemy(-5), close = Game.Enemy(0.5f);
@@ -197,7 +197,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J11_hurt_hero_redraws_hp_spends_a_feather_then_dies()
+    public void hurt_hero_redraws_hp_spends_a_feather_then_dies()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -217,7 +217,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J12_picking_up_a_fruit_shows_it_heals_gives_xp_and_removes_it()
+    public void picking_up_a_fruit_shows_it_heals_gives_xp_and_removes_it()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -240,7 +240,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J12_chicken_heals_two_up_to_max_and_a_feather_adds_one()
+    public void chicken_heals_two_up_to_max_and_a_feather_adds_one()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -255,7 +255,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J13_levels_up_with_ap_on_fifth_levels_and_the_hud_follows()
+    public void levels_up_with_ap_on_fifth_levels_and_the_hud_follows()
     {
         Game.Load("wip");
         Player hero = Game.Hero;
@@ -275,7 +275,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J17_props_crack_by_the_tag_then_break_and_may_drop()
+    public void props_crack_by_the_tag_then_break_and_may_drop()
     {
         Game.Load("wip");
         var crate = Object.FindObjectOfType<Breakable>();
@@ -294,7 +294,7 @@ public class StageTests
     }
 
     [Fact]
-    public void J18_hidden_skies_send_clouds_and_projectiles_move_spin_and_go()
+    public void hidden_skies_send_clouds_and_projectiles_move_spin_and_go()
     {
         Game.Load("wip");
         GameObject sky = Object.FindObjectOfType<Sky>().gameObject;
